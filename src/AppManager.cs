@@ -643,6 +643,17 @@ public class AppManager : MonoBehaviour
     }
 
     #region [GameMode]
+    public void ChooseCard_Call(GameCard card)
+    {
+        // While both slots are held (after the last pair, until GameInit) a tap does nothing.
+        if (ChooseCard[0] == null) ChooseCard[0] = card;
+        else if (ChooseCard[1] == null) ChooseCard[1] = card;
+        else return;
+
+        card.Open();
+        if (ChooseCard[1] != null) ChooseCard_CallCheck();
+    }
+
     void ChooseCard_CallCheck()
     {
         // A matching id at the same position means the same card was picked twice. That case is

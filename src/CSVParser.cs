@@ -44,9 +44,9 @@ public class CSVParser
     public void DebugOutPutGrid(string[,] grid)
     {
         string _tempStr = string.Empty;
-        for (int y =0; y < (grid.GetUpperBound(1)); y++)
+        for (int y =0; y <= (grid.GetUpperBound(1)); y++)
         {
-            for (int x = 0; x < (grid.GetUpperBound(0)); x++)
+            for (int x = 0; x <= (grid.GetUpperBound(0)); x++)
             {
                 _tempStr += grid[x, y];
                 _tempStr += "|";
@@ -61,9 +61,7 @@ public class CSVParser
     /// </summary>
     public void SplitCsvGrid(string csvText)
     {
-        // Lines split only on '\n', so in CRLF files the '\r' stays on the last field of each
-        // line.
-        var lines = csvText.Split("\n"[0]);
+        var lines = csvText.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
         int gridColumnMax = 0;
 
         for (int i = 0; i < lines.Length; i++)
@@ -131,7 +129,7 @@ public class CSVParser
         // With ExplicitCapture the named group x is the only group and is numbered 1. Groups[1] is
         // therefore the field text without its surrounding quotes.
         return System.Text.RegularExpressions.Regex.Matches(line,
-                                                             @"(((?<x><(?=[,\r\n]+))|""(?<x>([^""]|"""")+)""|(?<x>[^,\r\n]+)),?)",
+                                                             @"(((?<x>(?=[,\r\n]+))|""(?<x>([^""]|"""")+)""|(?<x>[^,\r\n]+)),?)",
                                                              System.Text.RegularExpressions.RegexOptions.ExplicitCapture)
                         .Cast<System.Text.RegularExpressions.Match>()
                         .Select(m => m.Groups[1].Value)
