@@ -10,48 +10,43 @@ namespace GoogleMobileAds.Api
 
     public class AdRequest
     {
-        public List<string> TestDevices { get; private set; }
-        public List<string> Keywords { get; private set; }
-        public Gender Gender { get; private set; }
-        public bool TagForChildDirectedTreatment { get; private set; }
-        public Dictionary<string, string> Extras { get; private set; }
+        readonly List<string> testDevices = new List<string>();
+        readonly List<string> keywords = new List<string>();
+        readonly Dictionary<string, string> extras = new Dictionary<string, string>();
+        Gender gender;
+        bool childDirected;
 
         public class Builder
         {
-            readonly AdRequest request = new AdRequest
-            {
-                TestDevices = new List<string>(),
-                Keywords = new List<string>(),
-                Extras = new Dictionary<string, string>()
-            };
+            readonly AdRequest request = new AdRequest();
 
             public Builder AddTestDevice(string deviceId)
             {
-                request.TestDevices.Add(deviceId);
+                request.testDevices.Add(deviceId);
                 return this;
             }
 
             public Builder AddKeyword(string keyword)
             {
-                request.Keywords.Add(keyword);
+                request.keywords.Add(keyword);
                 return this;
             }
 
             public Builder SetGender(Gender gender)
             {
-                request.Gender = gender;
+                request.gender = gender;
                 return this;
             }
 
             public Builder TagForChildDirectedTreatment(bool tag)
             {
-                request.TagForChildDirectedTreatment = tag;
+                request.childDirected = tag;
                 return this;
             }
 
             public Builder AddExtra(string key, string value)
             {
-                request.Extras[key] = value;
+                request.extras[key] = value;
                 return this;
             }
 
