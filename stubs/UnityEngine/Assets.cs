@@ -26,17 +26,22 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object
         {
-            return LoadAll<T>(Path.GetDirectoryName(path)).FirstOrDefault(asset => asset.name == Path.GetFileName(path));
+            return Assets<T>(Path.GetDirectoryName(path), Path.GetFileName(path) + ".*").FirstOrDefault();
         }
 
         public static T[] LoadAll<T>(string path) where T : Object
+        {
+            return Assets<T>(path, "*");
+        }
+
+        static T[] Assets<T>(string path, string pattern) where T : Object
         {
             string folder = Path.Combine(root, path);
             if (!Directory.Exists(folder))
             {
                 return new T[0];
             }
-            return Directory.GetFiles(folder).OrderBy(file => file, System.StringComparer.Ordinal)
+            return Directory.GetFiles(folder, pattern).OrderBy(file => file, System.StringComparer.Ordinal)
                             .Select(file => Asset(file) as T).Where(asset => asset != null).ToArray();
         }
 
