@@ -677,6 +677,9 @@ public class AppManager : MonoBehaviour
         }
         else
         {
+            // A pair still waiting to close is closed now, before TempCard takes the new one.
+            if (IsInvoking("TempCard_Close")) TempCard_Close();
+            CancelInvoke("TempCard_Close");
             TempCard[0] = ChooseCard[0];
             TempCard[1] = ChooseCard[1];
             // The delay gives the player time to see the mismatched faces before they close.

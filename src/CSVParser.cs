@@ -74,7 +74,7 @@ public class CSVParser
         for (int i = 0; i < lines.Length; i++)
         {
             bool parseSuccess;
-            var trimmedLines = lines[i].Split(","[0]);
+            var trimmedLines = SplitCsvLine(lines[i]);
 
             // 엑셀에서 비어있는 항목에 ,명령어를 입력시키는 경우가 생기고 거기서 이상한 문제가 발생함 (실제로 발생함)
             if (trimmedLines.Length < 2)
@@ -129,7 +129,7 @@ public class CSVParser
         // With ExplicitCapture the named group x is the only group and is numbered 1. Groups[1] is
         // therefore the field text without its surrounding quotes.
         return System.Text.RegularExpressions.Regex.Matches(line,
-                                                             @"(((?<x>(?=[,\r\n]+))|""(?<x>([^""]|"""")+)""|(?<x>[^,\r\n]+)),?)",
+                                                             @"(((?<x>(?=[,\r\n]+|(?<=,)$))|""(?<x>([^""]|"""")+)""|(?<x>[^,\r\n]+)),?)",
                                                              System.Text.RegularExpressions.RegexOptions.ExplicitCapture)
                         .Cast<System.Text.RegularExpressions.Match>()
                         .Select(m => m.Groups[1].Value)

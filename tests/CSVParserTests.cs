@@ -39,13 +39,17 @@ public class CSVParserTests
     }
 
     [Fact]
-    public void CrlfLinesReachParseWithoutCarriageReturn()
+    public void RowsReachParseWithoutCarriageReturnAndWithQuotedCommasKept()
     {
         var reader = new TableReader();
         reader.SplitCsvGrid("id,name\r\n1,fox\r\n");
 
         Assert.Equal(new[] { "id", "name" }, reader.Header);
         Assert.Equal(new[] { new[] { "1", "fox" } }, reader.Rows);
+
+        reader.SplitCsvGrid("id,name,legs\n2,\"fox, red\",4\n3,");
+        Assert.Equal(new[] { "2", "fox, red", "4" }, reader.Rows[1]);
+        Assert.Equal(new[] { "3" }, reader.Rows[2]);
     }
 
     [Fact]

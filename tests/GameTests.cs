@@ -81,6 +81,11 @@ public class GameTests : SceneTest
         Assert.True(FaceUp(first));
         Do("wait 0.5");
         Assert.False(FaceUp(first));
+
+        GameCard[] next = Cards().Where(card => card.getNumber() != first.getNumber() && card.getNumber() != second.getNumber())
+                          .GroupBy(card => card.getNumber()).Take(2).Select(pair => pair.First()).ToArray();
+        Do("click " + first.name, "click " + second.name, "click " + next[0].name, "click " + next[1].name, "wait 1");
+        Assert.False(FaceUp(first) || FaceUp(second) || FaceUp(next[0]) || FaceUp(next[1]));
     }
 
     [Fact]

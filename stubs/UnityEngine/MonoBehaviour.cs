@@ -37,6 +37,16 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Invocation { owner = this, name = methodName, due = Engine.time + time });
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.invokes.Exists(i => i.owner == this && i.name == methodName);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(i => i.owner == this && i.name == methodName);
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);
