@@ -8,7 +8,7 @@ public class AppManager : MonoBehaviour
 
     GetData getAnimals;
     Button[] Animals;
-    GameObject mSelectObejct;
+    GameObject mSelectObject;
     public Sprite mSprite_NotImage;
 
     public Transform ContentRect_Animals;
@@ -122,16 +122,16 @@ public class AppManager : MonoBehaviour
     {
         // Only one card stays open at a time. Choosing a different card hides the previous one,
         // while choosing the same card just shows it again.
-        if (mSelectObejct == null)
+        if (mSelectObject == null)
         {
-            mSelectObejct = mSelect;
+            mSelectObject = mSelect;
         }
-        else if (!mSelectObejct.Equals(mSelect))
+        else if (!mSelectObject.Equals(mSelect))
         {
-            mSelectObejct.SendMessage("ButtonHide", SendMessageOptions.DontRequireReceiver);
-            mSelectObejct = mSelect;
+            mSelectObject.SendMessage("ButtonHide", SendMessageOptions.DontRequireReceiver);
+            mSelectObject = mSelect;
         }
-        mSelectObejct.SendMessage("ButtonShow", SendMessageOptions.DontRequireReceiver);
+        mSelectObject.SendMessage("ButtonShow", SendMessageOptions.DontRequireReceiver);
     }
 
     #region [MainMenuFlow]
@@ -305,21 +305,21 @@ public class AppManager : MonoBehaviour
 
     void DetailActionView_Reset()
     {
-        if (mSelectObejct != null)
+        if (mSelectObject != null)
         {
             for (int i = 0; i < 3; i++)
             {
                 // Exactly three action pages are expected under DetailActionView, matching pages
                 // 0-2.
-                DetailActionView.GetChild(i).GetComponent<DetailActionControl>().SetSprite(getAnimals.GetSprite_Actions(mSelectObejct.name, i));
+                DetailActionView.GetChild(i).GetComponent<DetailActionControl>().SetSprite(getAnimals.GetSprite_Actions(mSelectObject.name, i));
                 DetailActionView.GetChild(i).SendMessage("StartAnimation");
             }
 
             SetButtonColorAlpha(DetailViewPanel.FindChild("ButtonGroup").GetChild(0).GetChild(0).GetComponent<Image>());
             SetButtonColorWhite(DetailViewPanel.FindChild("ButtonGroup").GetChild(1).GetChild(0).GetComponent<Image>());
 
-            DetailViewPanel.GetChild(2).GetComponent<Image>().sprite = getAnimals.GetSprite_Name(mSelectObejct.name);
-            DetailViewPanel.GetChild(1).GetChild(0).GetComponent<Image>().sprite = getAnimals.GetSprite_Back(mSelectObejct.name);
+            DetailViewPanel.GetChild(2).GetComponent<Image>().sprite = getAnimals.GetSprite_Name(mSelectObject.name);
+            DetailViewPanel.GetChild(1).GetChild(0).GetComponent<Image>().sprite = getAnimals.GetSprite_Back(mSelectObject.name);
         }
         else
         {
@@ -404,9 +404,9 @@ public class AppManager : MonoBehaviour
     }
     void PictureActionView_Reset()
     {
-        // mSelectObejct must already be set. Opening this panel with nothing selected dereferences
+        // mSelectObject must already be set. Opening this panel with nothing selected dereferences
         // null.
-        Sprite[] Source = getAnimals.GetSprite_Pictuere(mSelectObejct.name);
+        Sprite[] Source = getAnimals.GetSprite_Picture(mSelectObject.name);
 
         if (Source != null)
         {
@@ -732,7 +732,7 @@ public class AppManager : MonoBehaviour
         GameLeftCard = GameLevel * 4;
 
         int NumberOfCards = GameLevel * 8;
-        int[] NumberOfCard = new int[NumberOfCards];
+        int[] CardNumbers = new int[NumberOfCards];
         int Count = 0;
         int Temp = 0;
         int RdmPos1 = 0;
@@ -744,13 +744,13 @@ public class AppManager : MonoBehaviour
             // 3. The code decodes it with /10 and %10, so Random.Range must stay below 10 for the
             // second part. The first part can only go up to 11, so Animals needs at least 12
             // entries.
-            NumberOfCard[Count] = Random.Range(0, 12) * 10 + Random.Range(0, 3);
+            CardNumbers[Count] = Random.Range(0, 12) * 10 + Random.Range(0, 3);
             for (int i = 0; i <= Count; i++)
             {
                 // If this id was already drawn, the slot is redrawn. Count-- combined with the
                 // loop's Count++ retries the same index, which keeps every pair unique. Level 3
                 // needs 12 distinct ids out of the 36 possible.
-                if (Count != i && NumberOfCard[Count] == NumberOfCard[i])
+                if (Count != i && CardNumbers[Count] == CardNumbers[i])
                 {
                     Count--;
                     break;
@@ -758,7 +758,7 @@ public class AppManager : MonoBehaviour
             }
             // The second half of the array mirrors the first, so each id appears exactly twice
             // before shuffling. At level 2 that is 16 cards, with slots 0-7 copied into 8-15.
-            NumberOfCard[Count + NumberOfCards / 2] = NumberOfCard[Count];
+            CardNumbers[Count + NumberOfCards / 2] = CardNumbers[Count];
         }
 
         // Does 3 * N random swaps instead of a full Fisher-Yates shuffle. For example, level 3
@@ -767,9 +767,9 @@ public class AppManager : MonoBehaviour
         {
             RdmPos1 = Random.Range(0, NumberOfCards);
             RdmPos2 = Random.Range(0, NumberOfCards);
-            Temp = NumberOfCard[RdmPos1];
-            NumberOfCard[RdmPos1] = NumberOfCard[RdmPos2];
-            NumberOfCard[RdmPos2] = Temp;
+            Temp = CardNumbers[RdmPos1];
+            CardNumbers[RdmPos1] = CardNumbers[RdmPos2];
+            CardNumbers[RdmPos2] = Temp;
         }
         Count = 0;
         // Cards are dealt to the panels in this fixed order, and the shared Count runs through the
@@ -777,16 +777,16 @@ public class AppManager : MonoBehaviour
         // GameLevel * 8; any more would read past the end of the array.
         foreach (GameCard card in EasyPanel.GetComponentsInChildren<GameCard>())
         {
-            Debug.Log("Easy    : " + getAnimals.Animals[NumberOfCard[Count] / 10].mNameEng + "[" + NumberOfCard[Count] + "]");
-            card.SetSprite(getAnimals.GetSprite_Game(getAnimals.Animals[NumberOfCard[Count] / 10].mNameEng, NumberOfCard[Count] % 10), NumberOfCard[Count]);
+            Debug.Log("Easy    : " + getAnimals.Animals[CardNumbers[Count] / 10].mNameEng + "[" + CardNumbers[Count] + "]");
+            card.SetSprite(getAnimals.GetSprite_Game(getAnimals.Animals[CardNumbers[Count] / 10].mNameEng, CardNumbers[Count] % 10), CardNumbers[Count]);
             Count++;
         }
         if (GameLevel > 1)
         {
             foreach (GameCard card in NormalPanel.GetComponentsInChildren<GameCard>())
             {
-                Debug.Log("Normal  : " + getAnimals.Animals[NumberOfCard[Count] / 10].mNameEng + "[" + NumberOfCard[Count] + "]");
-                card.SetSprite(getAnimals.GetSprite_Game(getAnimals.Animals[NumberOfCard[Count] / 10].mNameEng, NumberOfCard[Count] % 10), NumberOfCard[Count]);
+                Debug.Log("Normal  : " + getAnimals.Animals[CardNumbers[Count] / 10].mNameEng + "[" + CardNumbers[Count] + "]");
+                card.SetSprite(getAnimals.GetSprite_Game(getAnimals.Animals[CardNumbers[Count] / 10].mNameEng, CardNumbers[Count] % 10), CardNumbers[Count]);
                 Count++;
             }
         }
@@ -794,14 +794,14 @@ public class AppManager : MonoBehaviour
         {
             foreach (GameCard card in Hard1Panel.GetComponentsInChildren<GameCard>())
             {
-                Debug.Log("Hard1   : " + getAnimals.Animals[NumberOfCard[Count] / 10].mNameEng + "[" + NumberOfCard[Count] + "]");
-                card.SetSprite(getAnimals.GetSprite_Game(getAnimals.Animals[NumberOfCard[Count] / 10].mNameEng, NumberOfCard[Count] % 10), NumberOfCard[Count]);
+                Debug.Log("Hard1   : " + getAnimals.Animals[CardNumbers[Count] / 10].mNameEng + "[" + CardNumbers[Count] + "]");
+                card.SetSprite(getAnimals.GetSprite_Game(getAnimals.Animals[CardNumbers[Count] / 10].mNameEng, CardNumbers[Count] % 10), CardNumbers[Count]);
                 Count++;
             }
             foreach (GameCard card in Hard2Panel.GetComponentsInChildren<GameCard>())
             {
-                Debug.Log("Hard2   : " + getAnimals.Animals[NumberOfCard[Count] / 10].mNameEng + "[" + NumberOfCard[Count] + "]");
-                card.SetSprite(getAnimals.GetSprite_Game(getAnimals.Animals[NumberOfCard[Count] / 10].mNameEng, NumberOfCard[Count] % 10), NumberOfCard[Count]);
+                Debug.Log("Hard2   : " + getAnimals.Animals[CardNumbers[Count] / 10].mNameEng + "[" + CardNumbers[Count] + "]");
+                card.SetSprite(getAnimals.GetSprite_Game(getAnimals.Animals[CardNumbers[Count] / 10].mNameEng, CardNumbers[Count] % 10), CardNumbers[Count]);
                 Count++;
             }
         }
@@ -892,10 +892,10 @@ public class AppManager : MonoBehaviour
     //MAIN
     void SelectObjectFree()
     {
-        if (mSelectObejct != null)
+        if (mSelectObject != null)
         {
-            mSelectObejct.SendMessage("ButtonHide", SendMessageOptions.DontRequireReceiver);
-            mSelectObejct = null;
+            mSelectObject.SendMessage("ButtonHide", SendMessageOptions.DontRequireReceiver);
+            mSelectObject = null;
         }
         // An empty first branch leaves fast scrolling alone. Only near-still velocity (±0.1) is
         // zeroed, so the list doesn't drift after a card is closed.
@@ -905,9 +905,9 @@ public class AppManager : MonoBehaviour
 
     public void SoundButtonClick()
     {
-        if (mSelectObejct != null)
+        if (mSelectObject != null)
         {
-            AudioClip Clip = getAnimals.GetSound(mSelectObejct.name);
+            AudioClip Clip = getAnimals.GetSound(mSelectObject.name);
             if(Clip != null)
             {
                 // Stops any clip that is already playing so sounds from different animals don't
@@ -917,7 +917,7 @@ public class AppManager : MonoBehaviour
             }
             else
             {
-                Debug.Log("SoundIsNull : " + mSelectObejct.name);
+                Debug.Log("SoundIsNull : " + mSelectObject.name);
                 StopCoroutine("SoundIsNull");
                 StartCoroutine("SoundIsNull");
             }

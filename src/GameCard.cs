@@ -68,12 +68,12 @@ public class GameCard : MonoBehaviour
     IEnumerator TurnCard()
     {
         float timer = 0;
-        Vector3 TempQua = Vector3.zero;
+        Vector3 TempRot = Vector3.zero;
         while (timer < 1)
         {
             timer += Time.deltaTime * 4.2f;
-            TempQua.y = Mathf.Lerp(0, 90, timer);
-            transform.localEulerAngles = TempQua;
+            TempRot.y = Mathf.Lerp(0, 90, timer);
+            transform.localEulerAngles = TempRot;
             yield return null;
         }
         if (IsOpen)
@@ -88,8 +88,8 @@ public class GameCard : MonoBehaviour
         while (timer < 1)
         {
             timer += Time.deltaTime * 3.5f;
-            TempQua.y = Mathf.Lerp(270, 360, timer);
-            transform.localEulerAngles = TempQua;
+            TempRot.y = Mathf.Lerp(270, 360, timer);
+            transform.localEulerAngles = TempRot;
             yield return null;
         }
     }

@@ -8,7 +8,7 @@ public class GetData
     /// <summary>
     /// Loaded once per GetData and searched by GetSprite_Game.
     /// </summary>
-    Sprite[] TempGameCards = Resources.LoadAll<Sprite>("InGame");
+    Sprite[] GameCardSprites = Resources.LoadAll<Sprite>("InGame");
     public bool[] IsAnimalUsing;
 
     public GetData()
@@ -38,7 +38,7 @@ public class GetData
         return null;
     }
 
-    public int ListLenght()
+    public int ListLength()
     {
         return Animals.Count;
     }
@@ -92,7 +92,7 @@ public class GetData
         return Resources.Load<Sprite>("AnimalBackground/" + engName + " background 720x1080");
     }
 
-    public Sprite[] GetSprite_Pictuere(string engName)
+    public Sprite[] GetSprite_Picture(string engName)
     {
         Sprite[] SpriteToReturn = new Sprite[3];
         SpriteToReturn[0] = Resources.Load<Sprite>("AnimalPictures/" + engName + " picture_01");
@@ -112,7 +112,7 @@ public class GetData
         index++;
         int count = 0;
         Sprite[] SpriteToReturn = new Sprite[3];
-        foreach (Sprite temp in TempGameCards)
+        foreach (Sprite temp in GameCardSprites)
         {
             if (temp.name.Contains(engName))
             {
@@ -121,7 +121,7 @@ public class GetData
                 // throws if these are not digits.
                 string tempstring = temp.name.Substring(temp.name.Length - 4, 4);
 
-                Debug.Log("item in TempGameCards. Name : " + temp + " ////  " + index + "////" + int.Parse(tempstring.Substring(0, 2)));
+                Debug.Log("item in GameCardSprites. Name : " + temp + " ////  " + index + "////" + int.Parse(tempstring.Substring(0, 2)));
                 if (int.Parse(tempstring.Substring(0, 2)) == index)
                 {
                     SpriteToReturn[int.Parse(tempstring.Substring(3, 1)) - 1] = temp;
