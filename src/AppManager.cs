@@ -101,7 +101,7 @@ public class AppManager : MonoBehaviour
         {
             if (i != 0)
             {
-                Animals[i] = Instantiate(Animals[0]) as Button;
+                Animals[i] = Instantiate(Animals[0]);
                 // The scale is reset after reparenting because SetParent keeps the world scale,
                 // which can leave clones resized under the content rect.
                 Animals[i].transform.SetParent(ContentRect_Animals);
@@ -592,8 +592,7 @@ public class AppManager : MonoBehaviour
     {
         // Stored as "easy_normal_hard" seconds, for example "83_0_145". SplitInteger splits on '_'
         // when reading it back.
-        string input = TimeTable[0] + "_" + TimeTable[1] +"_"+TimeTable[2];
-        PlayerPrefs.SetString(KEY_TimeTable, input);
+        PlayerPrefs.SetString(KEY_TimeTable, TimeTable[0] + "_" + TimeTable[1] +"_"+TimeTable[2]);
     }
     void TimeTable_read()
     {
@@ -629,8 +628,7 @@ public class AppManager : MonoBehaviour
         while (true)
         {
             CurrTimeVal++;
-            string timer = string.Format("{0:D2}:{1:D2}", CurrTimeVal/60, CurrTimeVal%60);
-            CurrTimeTxt.text = timer;
+            CurrTimeTxt.text = string.Format("{0:D2}:{1:D2}", CurrTimeVal/60, CurrTimeVal%60);
             yield return new WaitForSeconds(1);
         }
     }
@@ -742,9 +740,8 @@ public class AppManager : MonoBehaviour
         {
             // Card id = animal index * 10 + picture variant. For example, 73 is animal 7, picture
             // 3. The code decodes it with /10 and %10, so Random.Range must stay below 10 for the
-            // second part. The first part can only go up to 11, so Animals needs at least 12
-            // entries.
-            CardNumbers[Count] = Random.Range(0, 12) * 10 + Random.Range(0, 3);
+            // second part. The first part is any index of Animals.
+            CardNumbers[Count] = Random.Range(0, getAnimals.Animals.Count) * 10 + Random.Range(0, 3);
             for (int i = 0; i <= Count; i++)
             {
                 // If this id was already drawn, the slot is redrawn. Count-- combined with the

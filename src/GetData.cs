@@ -18,7 +18,7 @@ public class GetData
         string[] EngNameList = new string[12] { "fox", "gorilla", "dolphin", "marten", "bear", "otter",
                                                 "crane", "rhinoceros", "chimpanzee", "tiger", "horse", "elephant" };
 
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < EngNameList.Length; i++)
         {
             Animals.Add(new AnimalData(EngNameList[i]));
         }
